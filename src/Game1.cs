@@ -486,13 +486,13 @@ namespace WindowsGame2
                         frames5 = 0;
                         }
 
-                    if (spritecolor == Color.TransparentWhite)
+                    if (spritecolor == Color.Transparent)
                         {
                         spritecolor = Color.White;
                         }
                     else
                         {
-                        spritecolor = Color.TransparentWhite;
+                        spritecolor = Color.Transparent;
                         }
                     elapsed5 = 0f;
                     }
@@ -717,13 +717,13 @@ namespace WindowsGame2
                     if (doublepoints)
                         {
 
-                        if (spritecolor2 == Color.TransparentWhite)
+                        if (spritecolor2 == Color.Transparent)
                             {
                             spritecolor2 = Color.White;
                             }
                         else
                             {
-                            spritecolor2 = Color.TransparentWhite;
+                            spritecolor2 = Color.Transparent;
                             }
                         }
                     else
@@ -3120,7 +3120,7 @@ namespace WindowsGame2
             // state.
             if (gameState == GameState.Splashscreen)
                 {
-                spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
+                spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
                 graphics.GraphicsDevice.Clear(Color.Black);
                 spriteBatch.Draw(splashscreen, Vector2.Zero,  
                 new Rectangle(0, 0, splashscreen.Width, splashscreen.Height), new Color(255, 255, 255, splashscreentransp), 0, 
@@ -3132,7 +3132,7 @@ namespace WindowsGame2
             // as frozen behind it.
             if (gameState == GameState.Pause)
                 {
-                spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
+                spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
                 spriteBatch.Draw(background, Vector2.Zero, Color.White);
 
@@ -3232,7 +3232,7 @@ namespace WindowsGame2
 
                 if (spaceblinkdir == 1)
                     {
-                    spriteBatch.DrawString(font, round2, new Vector2(50, 90), Color.TransparentWhite);
+                    spriteBatch.DrawString(font, round2, new Vector2(50, 90), Color.Transparent);
                     }
 
                 if (spaceblinkdir == 2)
@@ -3248,7 +3248,7 @@ namespace WindowsGame2
 
             if (gameState == GameState.Menu)
                 {
-                spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
+                spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
                 spriteBatch.Draw(forground, Vector2.Zero, Color.White);
                 spriteBatch.Draw(sound, new Vector2(220, 650), Color.White);
 
@@ -3286,7 +3286,7 @@ namespace WindowsGame2
 
             if (gameState == GameState.Prolog)
                 {
-                spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
+                spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
                 graphics.GraphicsDevice.Clear(Color.Black);
 
                 if (recurit)
@@ -3332,7 +3332,7 @@ namespace WindowsGame2
             // bullets, enemies, blocks, effects and the HUD on top.
             if (gameState == GameState.Game)
                 {
-                spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
+                spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
                 spriteBatch.Draw(background, Vector2.Zero, Color.White);
 
@@ -3426,7 +3426,7 @@ namespace WindowsGame2
 
                 if (spaceblinkdir == 1)
                     {
-                    spriteBatch.DrawString(font, round2, new Vector2(50, 90), Color.TransparentWhite);
+                    spriteBatch.DrawString(font, round2, new Vector2(50, 90), Color.Transparent);
                     }
 
                 if (spaceblinkdir == 2)
@@ -3444,7 +3444,7 @@ namespace WindowsGame2
             // down.
             if (gameState == GameState.Dead)
                 {
-                spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
+                spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
                 spriteBatch.Draw(background, Vector2.Zero, Color.White);
 
@@ -3563,7 +3563,7 @@ namespace WindowsGame2
 
                 if (spaceblinkdir == 1)
                     {
-                    spriteBatch.DrawString(font, round2, new Vector2(50, 90), Color.TransparentWhite);
+                    spriteBatch.DrawString(font, round2, new Vector2(50, 90), Color.Transparent);
                     }
 
                 if (spaceblinkdir == 2)
@@ -3578,7 +3578,7 @@ namespace WindowsGame2
                 }
 
           
-            spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
             spriteBatch.DrawString(font2, "©Brivofen Workbench", new Vector2(xbound -130, ybound - 20), Color.White);
             spriteBatch.End();
 
