@@ -365,8 +365,7 @@ namespace WindowsGame2
                         }
                     }
 
-                // The nuke's shrink timer runs only while killall is set. Line 378 also advances
-                // elapsed11, so during a nuke it gains two frames' time per frame.
+                // The nuke's shrink timer runs only while killall is set.
                 if (killall)
                     {
                     elapsed11 += (float)gameTime.ElapsedGameTime.TotalMilliseconds;
@@ -408,7 +407,6 @@ namespace WindowsGame2
                 elapsed8 += (float)gameTime.ElapsedGameTime.TotalMilliseconds;
                 elapsed9 += (float)gameTime.ElapsedGameTime.TotalMilliseconds;
                 elapsed10 += (float)gameTime.ElapsedGameTime.TotalMilliseconds;
-                elapsed11 += (float)gameTime.ElapsedGameTime.TotalMilliseconds;
                 elapsed12 += (float)gameTime.ElapsedGameTime.TotalMilliseconds;
                 elapsed14 += (float)gameTime.ElapsedGameTime.TotalMilliseconds;
                 elapsed18 += (float)gameTime.ElapsedGameTime.TotalMilliseconds;
@@ -816,13 +814,13 @@ namespace WindowsGame2
                Rectangle(dancefloor.Width / 8 * (frames19), 0, dancefloor.Width / 8, dancefloor.Height);
                     }
 
-                // Unlocks use strict comparisons. A score of exactly 100000 does not open level 2.
-                // Unlocks are checked only while playing and last as long as the process runs.
-                if (points > 100000)
+                // A score of exactly 100000 opens level 2. Unlocks are checked only while playing
+                // and last as long as the process runs.
+                if (points >= 100000)
                     level2locked = false;
-                if (points > 500000)
+                if (points >= 500000)
                     level3locked = false;
-                if (points > 1000000)
+                if (points >= 1000000)
                     level4locked = false;
 
                 base.Update(gameTime);
@@ -831,8 +829,8 @@ namespace WindowsGame2
             if (gameState == GameState.Menu)
                 {
                 // This reruns Initialize after toggling, which in turn reloads the menu content.
-                // The check has no key latch, so it fires on every frame F is held.
-                if (state.IsKeyDown(Keys.F))
+                // oldState holds last frame's keys, so one press toggles once.
+                if (state.IsKeyDown(Keys.F) && oldState.IsKeyUp(Keys.F))
                     {
                     graphics.ToggleFullScreen();
                     Initialize();
@@ -1230,9 +1228,7 @@ namespace WindowsGame2
                         elapsed14 = 0;
                         elapsed15 = 0;
 
-                        // Every timer is set back to its starting value. delay11 comes back as 300
-                        // instead of the field's initial 100, so later nukes shrink at a different
-                        // rate.
+                        // Every timer is set back to its starting value.
                         delay = 200;
                         delay2 = 300;
                         delay3 = 1000;
@@ -1243,7 +1239,7 @@ namespace WindowsGame2
                         delay8 = RandomNext(60000, 300000);
                         delay9 = 100;
                         delay10 = RandomNext(60000, 300000);
-                        delay11 = 300;
+                        delay11 = 100;
                         delay12 = RandomNext(60000, 300000);
                         delay13 = 10000;
                         delay14 = RandomNext(60000, 300000);
@@ -1796,6 +1792,7 @@ namespace WindowsGame2
             if (spritePosition.X > MaxX)
                 {
                 m_dSpriteHorizSpeed *= -1;
+                spritePosition.X = MaxX;
                 }
             else if (spritePosition.X < MinX)
                 {
@@ -2979,8 +2976,8 @@ namespace WindowsGame2
                 {
                 for (int i = 0; i < value; i++)
                     {
-                    // The roll ranges from 1 to 99: below 50 gives a coin worth 50, 51 to 79 gives
-                    // 100, and 81 to 99 gives 200. Rolls of exactly 50 or 80 add no coin.
+                    // The roll ranges from 1 to 99: below 50 gives a coin worth 50, 50 to 79 gives
+                    // 100, and 80 to 99 gives 200.
                     int random = RandomNext(1, 100);
                     if (random < 50)
                         {
@@ -3021,7 +3018,7 @@ namespace WindowsGame2
                         m.worth = 50;
                         moneys.Add(m);
                         }
-                    if ((random > 50) & (random < 80))
+                    if ((random >= 50) & (random < 80))
                         {
                         Random random2 = new Random();
                         int x = RandomNext(100, 1300);
@@ -3057,7 +3054,7 @@ namespace WindowsGame2
                         m.worth = 100;
                         moneys.Add(m);
                         }
-                    if (random > 80)
+                    if (random >= 80)
                         {
                         Random random2 = new Random();
                         int x = RandomNext(100, 1300);
