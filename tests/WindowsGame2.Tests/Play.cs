@@ -59,6 +59,74 @@ sealed class Play : IDisposable
 
     public GameState State => Get<GameState>("gameState");
 
+    public Vector2 Player
+    {
+        get => Get<Vector2>("spritePosition");
+        set => Set("spritePosition", value);
+    }
+
+    public int Points => Get<int>("points");
+
+    public List<Zombie> Zombies => Get<List<Zombie>>("zombies");
+
+    /// <summary>Runs the splash's fade-out from its last step into the menu.</summary>
+    public void ToMenu()
+    {
+        Frame();
+        Set("splashscreentransp", 0f);
+        Set("splashscreentranspupdown", true);
+        FramesUntil(() => State == GameState.Menu);
+        Frame();
+    }
+
+    /// <summary>Picks the menu row, then Enter through its prolog into the level.</summary>
+    public void StartLevel(int row = 0)
+    {
+        ToMenu();
+        for (int i = 0; i < row; i++)
+            Press(Keys.Down);
+        Press(Keys.Enter);
+        Press(Keys.Enter);
+        FramesUntil(() => State == GameState.Game);
+    }
+
+    /// <summary>Puts the enemy in the line of fire and holds Right until it dies.</summary>
+    public void Kill(Zombie zombie)
+    {
+        Player = new Vector2(200, 600);
+        zombie.position = new Vector2(700, 632);
+        Hold(Keys.Right);
+        FramesUntil(() => !zombie.isVisible);
+        Hold();
+        Frame();
+    }
+
+    /// <summary>Lets the power-up's timer run out, then kills the first enemy, which drops it.</summary>
+    public void Drop(string elapsed, string delay)
+    {
+        Set(elapsed, Get<float>(delay));
+        Frame();
+        Kill(Zombies[0]);
+    }
+
+    /// <summary>Stands the player's centre on the spot.</summary>
+    public void StandOn(Vector2 spot)
+    {
+        Player = spot - new Vector2(32, 32);
+        Frame();
+    }
+
+    /// <summary>The first enemy touches the player until health runs out.</summary>
+    public void Die()
+    {
+        while (State == GameState.Game)
+        {
+            Set("elapsed3", Get<float>("delay3"));
+            Zombies.First(z => !z.gohometrue).position = Player + new Vector2(32, 32);
+            Frame();
+        }
+    }
+
     public void Dispose()
     {
         Hold();
