@@ -60,9 +60,9 @@ public class JobTests
         play.FramesUntil(() => play.Get<float>("prologtransp") > 0.1f);
 
         play.Press(Keys.Enter);
-        play.FramesUntil(() => play.Get<bool>("drawloading2"));
-        Assert.Equal(GameState.Prolog, play.State);
         play.FramesUntil(() => play.State == GameState.Game);
+        Assert.True(play.Get<bool>("drawloading2"));
+        Assert.True(play.Get<float>("prologtransp") < -0.04f);
 
         Assert.Equal(enemies, play.Zombies.Count);
         Assert.Equal(blocks, play.Get<List<Blocks>>("blocks").Count);
@@ -169,6 +169,8 @@ public class JobTests
     {
         using var play = new Play();
         play.StartLevel();
+        // In the corner, away from where coins fall.
+        play.Player = Vector2.Zero;
         foreach (var z in play.Zombies)
         {
             z.isVisible = false;
@@ -183,7 +185,7 @@ public class JobTests
         var coin = moneys[0];
         var near = moneys.Where(m => Vector2.Distance(m.position, coin.position) < 32).Sum(m => m.worth);
         play.StandOn(coin.position);
-        play.FramesUntil(() => !moneys.Contains(coin));
+        play.FramesUntil(() => moneys.All(m => m.isVisible));
         Assert.Equal(near, play.Points);
 
         play.Set("elapsed6", play.Get<float>("delay6"));

@@ -1,6 +1,7 @@
 using System.Reflection;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Media;
 using WindowsGame2;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -130,6 +131,8 @@ sealed class Play : IDisposable
     public void Dispose()
     {
         Hold();
+        // A song left playing would hand its OpenAL source, still playing, to the next game's song.
+        MediaPlayer.Stop();
         Game.Dispose();
     }
 }
