@@ -120,18 +120,9 @@ public class JobTests
     {
         using var play = new Play();
         play.StartLevel();
-        var blocks = play.Get<List<Blocks>>("blocks");
-        var block = blocks.Single(b => b.position == new Vector2(1015, 400));
-        var frames = new List<int> { 0 };
         play.Player = new Vector2(1008, 600);
         play.Hold(Keys.Up);
-        play.FramesUntil(() =>
-        {
-            if (block.sourceRectblock != frames[^1])
-                frames.Add(block.sourceRectblock);
-            return !blocks.Contains(block);
-        });
-        Assert.Equal(new[] { 0, 50, 100, 150, 200 }, frames);
+        Assert.Equal(new[] { 0, 50, 100, 150, 200 }, play.FramesUntilBroken(new Vector2(1015, 400)));
         Assert.Equal(10, play.Points);
 
         var zombie = play.Zombies[0];

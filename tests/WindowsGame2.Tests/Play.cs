@@ -91,6 +91,21 @@ sealed class Play : IDisposable
         FramesUntil(() => State == GameState.Game);
     }
 
+    /// <summary>Runs frames until the block at the spot breaks; returns the damage frames it showed.</summary>
+    public List<int> FramesUntilBroken(Vector2 blockPosition, int seconds = 10)
+    {
+        var blocks = Get<List<Blocks>>("blocks");
+        var block = blocks.Single(b => b.position == blockPosition);
+        var frames = new List<int> { block.sourceRectblock };
+        FramesUntil(() =>
+        {
+            if (block.sourceRectblock != frames[^1])
+                frames.Add(block.sourceRectblock);
+            return !blocks.Contains(block);
+        }, seconds);
+        return frames;
+    }
+
     /// <summary>Puts the enemy in the line of fire and holds Right until it dies.</summary>
     public void Kill(Zombie zombie)
     {

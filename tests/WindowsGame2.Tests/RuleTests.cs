@@ -21,20 +21,11 @@ public class RuleTests
     {
         using var play = new Play();
         play.StartLevel();
-        var blocks = play.Get<List<Blocks>>("blocks");
-        var block = blocks.Single(b => b.position == new Vector2(1015, 400));
-        var frames = new List<int> { 0 };
         play.Player = new Vector2(1008, 600);
         var zombie = play.Zombies[0];
         zombie.position = new Vector2(1040, 385);
         zombie.target = play.Player;
-        play.FramesUntil(() =>
-        {
-            if (block.sourceRectblock != frames[^1])
-                frames.Add(block.sourceRectblock);
-            return !blocks.Contains(block);
-        }, 30);
-        Assert.Equal(new[] { 0, 50, 100, 150, 200 }, frames);
+        Assert.Equal(new[] { 0, 50, 100, 150, 200 }, play.FramesUntilBroken(new Vector2(1015, 400), 30));
         Assert.Equal(0, play.Points);
         Assert.True(zombie.position.Y < 425);
     }
