@@ -1046,7 +1046,7 @@ namespace WindowsGame2
                         {
                         // The heading points at a random spot between 100 and 1299 by 100 and 699.
                         // Its length is 1, so the wandering enemies move one pixel per frame.
-                        Angle = (float)Math.Atan2((RandomNext(100, 1300) - (z.position.X + z.texture.Height / 2)), (RandomNext(100, 700) - (z.position.Y + z.texture.Width / 4)));
+                        Angle = (float)Math.Atan2((RandomNext(100, 700) - (z.position.Y + z.texture.Height / 2)), (RandomNext(100, 1300) - (z.position.X + z.texture.Width / 4)));
                         XSpeed = (float)Math.Cos(Angle);
                         YSpeed = (float)Math.Sin(Angle);
                         z.endwalk = new Vector2(XSpeed * 1, YSpeed * 1);
@@ -1391,6 +1391,8 @@ namespace WindowsGame2
                         return;
                         }
                     }
+                else
+                    elapsed3 = 0f;
 
                 if (!keydown3)
                     {
@@ -2231,7 +2233,7 @@ namespace WindowsGame2
                                     // checks.
                                     foreach (Zombie zs in zombies)
                                         {
-                                        Angle = (float)Math.Atan2((RandomNext(100, 1300) - (zs.position.Y + zs.texture.Height / 2)), (RandomNext(100, 700) - (zs.position.X + zs.texture.Width / 4)));
+                                        Angle = (float)Math.Atan2((RandomNext(100, 700) - (zs.position.Y + zs.texture.Height / 2)), (RandomNext(100, 1300) - (zs.position.X + zs.texture.Width / 4)));
                                         XSpeed = (float)Math.Cos(Angle);
                                         YSpeed = (float)Math.Sin(Angle);
                                         zs.endwalk = new Vector2(XSpeed * Velocity, YSpeed * Velocity);
